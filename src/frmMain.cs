@@ -66,6 +66,8 @@ namespace P2Ninja
             // Counts words, matching OutputLine.Position.
             position++;
          }
+         // Closes the file so it can be rewritten before the next Reload.
+         b.Close();
          txtMain.Text = s.ToString();
          // Reload stays hidden until a file has loaded once.
          cmdReload.Visible = true;
