@@ -228,12 +228,12 @@ namespace P2Ninja
       }
 
       /// <summary>
-      /// Bit 19 makes D a literal. With a prefix pending, S is formatted through the 32-bit
-      /// variant.
+      /// Bit 19 makes D a literal. With a prefix pending and S immediate, S is formatted through
+      /// the 32-bit variant.
       /// </summary>
       private string DoParamLdisp(uint value)
       {
-         if (_augs != null)
+         if (_augs != null && bGet_FlagLow(value))
          {
             return DoParamLdispWithAugS(value);
          }
@@ -329,7 +329,7 @@ namespace P2Ninja
       /// </summary>
       private string DoParamDisp(uint value)
       {
-         if (_augs != null)
+         if (_augs != null && bGet_FlagLow(value))
          {
             return DoParamDispWithAugS(value);
          }

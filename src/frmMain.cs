@@ -44,7 +44,15 @@ namespace P2Ninja
          // Reset first so a prefix left by a previous load does not apply to this file's first
          // word.
          dis.Reset();
-         BinaryReader b = new BinaryReader(File.OpenRead(Filepath));
+         BinaryReader b = null;
+         try
+         {
+            b = new BinaryReader(File.OpenRead(Filepath));
+         }
+         // A deleted, locked or unreadable file leaves b null, so the message below shows.
+         catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+         {
+         }
          if (b == null)
          {
             MessageBox.Show("Something is wrong with opening the file", "P2Ninja - Error", MessageBoxButtons.OK);

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -62,6 +63,14 @@ namespace P2Ninja.Tests
             Assert.StartsWith("cog$000  $F6040803", lines[0]);
             Assert.EndsWith("MOV 4, #3 ", lines[0]);
             Assert.EndsWith("NOT 3 ", lines[1]);
+
+            // A deleted file shows the error, closed here once it is up, and keeps the listing.
+            File.Delete(path);
+            Timer t = new Timer { Interval = 200 };
+            t.Tick += (s, e) => { foreach (Form m in Application.OpenForms.Cast<Form>().ToList()) { if (m != f) m.Close(); } };
+            t.Start();
+            Assert.Equal(lines, Reload(f));
+            t.Stop();
          }
          finally
          {
