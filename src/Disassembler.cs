@@ -598,17 +598,17 @@ namespace P2Ninja
       private string DoParamIs(uint value)
       {
          StringBuilder s = new StringBuilder();
-         bool intermediate = bGet_FlagLow(value);
-         s.Append(sGet_S_AugS(value, intermediate));
+         bool immediate = bGet_FlagLow(value);
+         s.Append(sGet_S_AugS(value, immediate));
          return s.ToString();
       }
       private string DoParamDisn(uint value, int numofN)
       {
          StringBuilder s = new StringBuilder();
-         bool intermediate = bGet_FlagLow(value);
+         bool immediate = bGet_FlagLow(value);
          s.Append(sGet_D_AugD(value, false));
          s.Append(", ");
-         s.Append(sGet_S_AugS(value, intermediate));
+         s.Append(sGet_S_AugS(value, immediate));
          s.Append(", #");
          // Takes the given number of bits starting at bit 19.
          s.Append(nGet_N(value, numofN));
@@ -617,10 +617,10 @@ namespace P2Ninja
       private string DoParamDis(uint value)
       {
          StringBuilder s = new StringBuilder();
-         bool intermediate = bGet_FlagLow(value);
+         bool immediate = bGet_FlagLow(value);
          s.Append(sGet_D_AugD(value, false));
          s.Append(", ");
-         s.Append(sGet_S_AugS(value, intermediate));
+         s.Append(sGet_S_AugS(value, immediate));
          return s.ToString();
       }
       /// <summary>
@@ -630,9 +630,9 @@ namespace P2Ninja
       private string DoParamDisd(uint value)
       {
          StringBuilder s = new StringBuilder();
-         bool intermediate = bGet_FlagLow(value);
+         bool immediate = bGet_FlagLow(value);
          string D = sGet_D_AugD(value, false);
-         string S = sGet_S_AugS(value, intermediate);
+         string S = sGet_S_AugS(value, immediate);
          s.Append(D);
          if (D == S)
          {
@@ -669,11 +669,11 @@ namespace P2Ninja
       private string DoParamLdis(uint value)
       {
          StringBuilder s = new StringBuilder();
-         bool intermediate = bGet_FlagLow(value);
+         bool immediate = bGet_FlagLow(value);
          bool literal = bGet_FlagMid(value);
          s.Append(sGet_D_AugD(value, literal));
          s.Append(", ");
-         s.Append(sGet_S_AugS(value, intermediate));
+         s.Append(sGet_S_AugS(value, immediate));
          return s.ToString();
       }
 
@@ -777,11 +777,11 @@ namespace P2Ninja
          }
          return s.ToString();
       }
-      private string sGet_S_AugS(uint value, bool intermediate)
+      private string sGet_S_AugS(uint value, bool immediate)
       {
          StringBuilder s = new StringBuilder();
          uint S = nGet_S(value);
-         if (intermediate == true)
+         if (immediate == true)
          {
             s.Append("#");
             // Only an immediate consumes the pending AUGS, as D does with AUGD.
