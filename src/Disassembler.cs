@@ -121,7 +121,7 @@ namespace P2Ninja
          //extract condition code
          uint if_code = (value & 0xF0000000) >> 28;
          // The top 4 bits always index within the 16-entry table. %1111 gives an empty condition.
-         l.Condition = Int2Condition[(int)if_code];
+         l.Condition = Int2Condition[if_code];
          l.Mnemonic = instr.Mnemonic;
          l.Parameters = DoParam(value, instr.Syntax);
          l.Suffix = DoSuffix(value, instr.Suffix);
@@ -133,7 +133,6 @@ namespace P2Ninja
          // Bit 20 is the C write flag and bit 19 the Z write flag.
          bool carry = bGet_FlagHigh(value);
          bool zero = bGet_FlagMid(value);
-         StringBuilder b = new StringBuilder();
          switch (suffix)
          {
             case "/WC":
@@ -183,8 +182,6 @@ namespace P2Ninja
       }
       private string DoParam(uint value, string syntax)
       {
-         StringBuilder b = new StringBuilder();
-
          // The syntax string from the table picks the operand layout. Unknown syntax yields no
          // operands.
          switch (syntax)
@@ -561,7 +558,7 @@ namespace P2Ninja
          StringBuilder s = new StringBuilder();
          uint W = nGet_W(value);
          // Bits 21 and 22 pick PA, PB, PTRA or PTRB.
-         s.Append(Int2Register[(int)W]);
+         s.Append(Int2Register[W]);
          s.Append(", ");
          bool relative = bGet_R(value);
          uint A = nGet_A(value);
@@ -745,13 +742,13 @@ namespace P2Ninja
       {
          // Bits 13 to 16, always within the 16-entry table.
          uint cc = (value & 0x0001E000) >> 13;
-         return Int2Carryzero[(int)cc];
+         return Int2Carryzero[cc];
       }
       private string sGet_zz(uint value)
       {
          // Bits 9 to 12.
          uint zz = (value & 0x00001E00) >> 9;
-         return Int2Carryzero[(int)zz];
+         return Int2Carryzero[zz];
       }
 
       private string sGet_D_AugD(uint value, bool literal)
@@ -807,7 +804,7 @@ namespace P2Ninja
          {
             return sFormatParam(value);
          }
-         return Int2SpecialReg[(int)value - 0x1F0];
+         return Int2SpecialReg[value - 0x1F0];
       }
       private string sFormatParam(uint value)
       {
